@@ -66,6 +66,7 @@ public class Achievement : MonoBehaviour {
 		int count = -1;
 		int count2 = 0;
 		int count3 = 0;
+		oldType = 0;
 		foreach (KeyValuePair<string, int> entry in DM.achievement) {
 			count++;
 			if (entry.Value == 0) {

@@ -95,6 +95,7 @@ public class ShareBoost : MonoBehaviour {
 			}
 		}
 		SM.PlaySE (1);
+		Invoke ("DelayPresent", delayPresentTime);
 	}
 
 	private void DelayPresent(){

@@ -19,7 +19,7 @@ public class ShareButton : MonoBehaviour {
 	}
 	private void OnTouch () {
 		OnLongTouchEnd();
-		string[] stringArray = {"シェアする","SNSにシェアする","","ok"};
+		string[] stringArray = {"シェアする","SNSにシェアする","","screenshot"};
 		string path = "PurchaseScene/Share/Share/TwitterIcon.png";
 		PopupInit.Instance.OnPopupUpdate(stringArray,path,this.gameObject,0);
 	}

@@ -1,0 +1,4 @@
+public static class Global {
+	public static bool isTwoParamater;
+	public static bool isAnnotation;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PopupButton : MonoBehaviour {
+	private void OnTouch () {
+		PopupInit.Instance.obj.SendMessage ("OnBuy");
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour {
+	private static T instance;
+
+	public static T Instance {
+		get {
+			if (instance == null) {
+				instance = (T)FindObjectOfType (typeof (T));
+			}
+			return instance;
+		}
+	}
+}
