@@ -62,7 +62,10 @@ namespace UnityEngine {
 		public static void Destroy (Object obj) { Host.doomed.Add ((GameObject)obj); }
 		public static void DontDestroyOnLoad (Object target) { ((GameObject)target).isKept = true; }
 		public static Object FindObjectOfType (Type type) {
-			return Host.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).FirstOrDefault (type.IsInstanceOfType);
+			return FindObjectsOfType (type).FirstOrDefault ();
+		}
+		public static Object[] FindObjectsOfType (Type type) {
+			return Host.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).Where (type.IsInstanceOfType).ToArray ();
 		}
 	}
 
