@@ -49,10 +49,10 @@ public static partial class Game {
 			StoryManager.Instance.OnSlide (float.Parse (arg.Substring (6)));
 		} else if (arg == "wait") {
 			Run (10);
-		} else if (Find (arg) == null) {
-			Debug.Log ("No object " + arg);
 		} else {
-			Find (arg).SendMessage ("OnTouch");
+			GameObject o = Find (arg);
+			if (o == null) Debug.Log ("No object " + arg);
+			else o.SendMessage ("OnTouch");
 		}
 		Run (3);
 	}

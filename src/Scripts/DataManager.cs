@@ -71,10 +71,11 @@ public class DataManager : SMonoBehaviour<DataManager> {
 		ExplainManager EM = SMonoBehaviour<ExplainManager>.Instance;
 		EM.isExplained = new bool[tableSomething ["Explain"].Length];
 
-		string save = Application.persistentDataPath + "/save.json";
-		if (File.Exists (save)) {
-			JsonConvert.PopulateObject (File.ReadAllText (save), this);
-			JsonConvert.PopulateObject (File.ReadAllText (save), EM);
+		string path = Application.persistentDataPath + "/save.json";
+		if (File.Exists (path)) {
+			string save = File.ReadAllText (path);
+			JsonConvert.PopulateObject (save, this);
+			JsonConvert.PopulateObject (save, EM);
 		}
 		ResetSpeed ();
 		isLoadedAll = true;
