@@ -34,7 +34,7 @@ public static partial class Game {
 	public static void Start () {
 		Host.Launch ("Main");
 		BuildMain ();
-		while (DataManager.Instance == null || !DataManager.Instance.isLoadedAll) Host.Frame ();
+		while (!DataManager.Instance.isLoadedAll) Host.Frame ();
 		Run (1);
 	}
 

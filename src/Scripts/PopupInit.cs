@@ -42,12 +42,11 @@ public class PopupInit : SMonoBehaviour<PopupInit> {
 		StartCoroutine (Shake ());
 	}
 
+	// 揺れの合計は0なので、揺れが重なっても元の位置に戻る
 	private IEnumerator Shake () {
-		float x = CS.x;
-		for (int i = 0; i < 6; i++) {
-			CS.x = x + (i % 2 == 0 ? 10f : -10f);
+		foreach (float dx in new [] { 10f, -20f, 20f, -20f, 10f }) {
+			CS.x += dx;
 			yield return null;
 		}
-		CS.x = x;
 	}
 }
