@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -11,6 +12,7 @@ using Xunit;
 // and keeps what it prints.
 public abstract class GameTest : IDisposable {
 	static readonly string bindPath = SylaRiaFramework.Server.bindPath;
+	static readonly CultureInfo culture = CultureInfo.CurrentCulture;
 	protected readonly string dir = Path.Combine (Path.GetTempPath (), "jashin-" + Guid.NewGuid ());
 	protected readonly StringWriter output = new StringWriter ();
 
@@ -31,6 +33,7 @@ public abstract class GameTest : IDisposable {
 	public void Dispose () {
 		Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
 		SylaRiaFramework.Server.bindPath = bindPath;
+		CultureInfo.CurrentCulture = culture;
 		Directory.Delete (dir, true);
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,7 @@ public class ShopTests : GameTest {
 
 	[Fact]
 	public void WeaponCostGrowsAndTheLimitOrLackOfProdShakesThePopup () {
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");		// the table's "1.5" still reads 1.5 on a comma device
 		Start ("{\"Prod\":40,\"weaponNum\":{\"WeaponAA\":2,\"WeaponAB\":5}," + Explained (10) + "}");
 		Buy ("WeaponAA/Button");
 		Assert.Equal (40m - 22.5m, DM.Prod);		// 10 x 1.5^2

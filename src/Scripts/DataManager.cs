@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 
@@ -67,7 +68,7 @@ public class DataManager : SMonoBehaviour<DataManager> {
 		weaponLimit = State (tableWeapon, row => 0);
 		autoprodNum = State (tableProd, row => 0);
 		autoprodStatus = State (tableProd, row => 0);
-		autoprodSpeed = State (tableProd, row => decimal.Parse (row [4]));
+		autoprodSpeed = State (tableProd, row => decimal.Parse (row [4], CultureInfo.InvariantCulture));
 		ExplainManager EM = SMonoBehaviour<ExplainManager>.Instance;
 		EM.isExplained = new bool[tableSomething ["Explain"].Length];
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class ItemButton : MonoBehaviour {
 	DataManager DM;
@@ -279,7 +280,7 @@ public class ItemButton : MonoBehaviour {
 			DM.itemStatus [key] = 0;
 			DM.itemNum [key] = 1;
 			DM.autoprodStatus [key.Substring (0, key.Length - 3)]--;
-			decimal target = decimal.Parse (DM.TableItemAt (key) [4]) / DM.autoprodSpeed [key.Substring (0, key.Length - 3)];
+			decimal target = decimal.Parse (DM.TableItemAt (key) [4], CultureInfo.InvariantCulture) / DM.autoprodSpeed [key.Substring (0, key.Length - 3)];
 			DM.autoprodSpeed [key.Substring (0, key.Length - 3)] *= target;
 			DM.ResetSpeed ();
 			if (SMonoBehaviour<ExplainManager>.Instance.isExplained [16] && !SMonoBehaviour<ExplainManager>.Instance.isExplained [17]) {
@@ -298,7 +299,7 @@ public class ItemButton : MonoBehaviour {
 			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, iconPath, gameObject);		
 			break;
 		case 5:		// 消費アイテム用（SAN値回復）
-			DM.SetAddEnergy(float.Parse(DM.TableItemAt(key) [4]));
+			DM.SetAddEnergy(float.Parse(DM.TableItemAt(key) [4], CultureInfo.InvariantCulture));
 			break;
 		case 6:		// ステータスUP用
 			DM.itemStatus [key] = 0;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class WeaponButton : MonoBehaviour {
 	private DataManager DM;
@@ -71,7 +72,7 @@ public class WeaponButton : MonoBehaviour {
 		title = DM.TableWeaponAt (key) [1];
 		explain = DM.TableWeaponAt (key) [2];
 		costInit = decimal.Parse (DM.TableWeaponAt (key) [3]);
-		costUP = decimal.Parse (DM.TableWeaponAt (key) [4]);
+		costUP = decimal.Parse (DM.TableWeaponAt (key) [4], CultureInfo.InvariantCulture);
 
 		weaponStatus = DM.weaponStatus [key];
 		weaponNum = DM.weaponNum [key];
