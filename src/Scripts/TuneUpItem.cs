@@ -33,38 +33,37 @@ public class TuneUpItem : MonoBehaviour {
 			if (entry.Key == "touchProd0") {
 				continue;
 			}
-			int num2 = DM.itemStatus [entry.Key];
+			int status = DM.itemStatus [entry.Key];
 			if (!obj.ContainsKey (entry.Key)) {			// もし何も生成されていなかったら
-				if (num2 == -1) {
-					num2 = int.Parse (DM.TableItemAt (entry.Key) [2]);
+				if (status == -1) {
+					status = int.Parse (DM.TableItemAt (entry.Key) [2]);
 				}
 				obj.Add (entry.Key, Instantiate (ItemButton));
 				obj [entry.Key].SetActive (true);
 				obj [entry.Key].transform.parent = transform;
 				obj [entry.Key].name = entry.Key;
-			} else {
 			}
 			foreach (Transform child in obj[entry.Key].transform) {
-				GameObject wcild = child.gameObject;
-				if (wcild.name == "BG") {
-					wcild.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum);
-					wcild.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum);
-					wcild.GetComponent<CommonSetting> ().z = z;
-				} else if (wcild.name == "Icon") {
-					wcild.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().z = z - 1;
+				GameObject childObject = child.gameObject;
+				if (childObject.name == "BG") {
+					childObject.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum);
+					childObject.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum);
+					childObject.GetComponent<CommonSetting> ().z = z;
+				} else if (childObject.name == "Icon") {
+					childObject.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().z = z - 1;
 					string path = "PurchaseScene/TuneUpItem/TuneUpItem/" + entry.Key + ".png";
-					wcild.GetComponent<SpriteSetting> ().isDynamicSprite = true;
-					wcild.GetComponent<SpriteSetting> ().path = path;
-				} else if (wcild.name == "Lock") {
-					wcild.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().z = z - 2;
-				} else if (wcild.name == "Close") {
-					wcild.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
-					wcild.GetComponent<CommonSetting> ().z = z - 2;
+					childObject.GetComponent<SpriteSetting> ().isDynamicSprite = true;
+					childObject.GetComponent<SpriteSetting> ().path = path;
+				} else if (childObject.name == "Lock") {
+					childObject.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().z = z - 2;
+				} else if (childObject.name == "Close") {
+					childObject.GetComponent<CommonSetting> ().x = x + interval_x * (num % maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().y = y + interval_y * (num / maxnum) + 45f;
+					childObject.GetComponent<CommonSetting> ().z = z - 2;
 				}
 			}
 			num++;
