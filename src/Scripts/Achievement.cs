@@ -64,8 +64,8 @@ public class Achievement : MonoBehaviour {
 		float interval_y = 110f;		// ボタンのy幅
 		int num = 0;
 		int count = -1;
-		int count2 = 0;
-		int count3 = 0;
+		int type = 0;
+		int countInType = 0;
 		oldType = 0;
 		foreach (KeyValuePair<string, int> entry in DM.achievement) {
 			count++;
@@ -78,35 +78,35 @@ public class Achievement : MonoBehaviour {
 			folder[num] = new GameObject ();
 			folder[num].transform.parent = gameObject.transform;
 			folder[num].name = entry.Key;
-			count2 = int.Parse (DM.tableAchievement [entry.Key][3]);
-			if (count2 != oldType && count2 != 0) {
-				oldType = count2;
-				y += ((count3-1) / maxnum) * interval_y + 110;
-				count3 = 1;
+			type = int.Parse (DM.tableAchievement [entry.Key][3]);
+			if (type != oldType && type != 0) {
+				oldType = type;
+				y += ((countInType-1) / maxnum) * interval_y + interval_y;
+				countInType = 1;
 			} else {
-				count3++;
+				countInType++;
 			}
-			GameObject obj2 = Instantiate(icon);
-			obj2.transform.parent = folder[num].transform;
-			obj2.name = entry.Key;
-			obj2.GetComponent<CommonSetting>().x = x + interval_x * ((count3-1) % maxnum) + 45f;
-			obj2.GetComponent<CommonSetting>().y = y + interval_y * ((count3-1) / maxnum) + 45f;
-			obj2.GetComponent<CommonSetting>().z = z - 1;
-			string path = "PurchaseScene/TuneUpItem/TuneUpItem/" + obj2.name + ".png";
-			if (count2 == 0) {
-				path = "ProdScene/EnemyManager/" + obj2.name + ".png";
+			GameObject iconObj = Instantiate(icon);
+			iconObj.transform.parent = folder[num].transform;
+			iconObj.name = entry.Key;
+			iconObj.GetComponent<CommonSetting>().x = x + interval_x * ((countInType-1) % maxnum) + 45f;
+			iconObj.GetComponent<CommonSetting>().y = y + interval_y * ((countInType-1) / maxnum) + 45f;
+			iconObj.GetComponent<CommonSetting>().z = z - 1;
+			string path = "PurchaseScene/TuneUpItem/TuneUpItem/" + iconObj.name + ".png";
+			if (type == 0) {
+				path = "ProdScene/EnemyManager/" + iconObj.name + ".png";
 			}
-			obj2.GetComponent<SpriteSetting> ().isDynamicSprite = true;
-			obj2.GetComponent<SpriteSetting> ().path = path;
-			obj2.SetActive (true);
-			GameObject obj = Instantiate(button);
-			obj.transform.parent = folder[num].transform;
-			obj.name = "AchieveButton";
-			obj.GetComponent<CommonSetting>().x = x + interval_x * ((count3-1) % maxnum);
-			obj.GetComponent<CommonSetting>().y = y + interval_y * ((count3-1) / maxnum);
-			obj.GetComponent<CommonSetting>().z = z;
-			obj.GetComponent<AchievementButton> ().Icon = obj2;
-			obj.SetActive(true);
+			iconObj.GetComponent<SpriteSetting> ().isDynamicSprite = true;
+			iconObj.GetComponent<SpriteSetting> ().path = path;
+			iconObj.SetActive (true);
+			GameObject buttonObj = Instantiate(button);
+			buttonObj.transform.parent = folder[num].transform;
+			buttonObj.name = "AchieveButton";
+			buttonObj.GetComponent<CommonSetting>().x = x + interval_x * ((countInType-1) % maxnum);
+			buttonObj.GetComponent<CommonSetting>().y = y + interval_y * ((countInType-1) / maxnum);
+			buttonObj.GetComponent<CommonSetting>().z = z;
+			buttonObj.GetComponent<AchievementButton> ().Icon = iconObj;
+			buttonObj.SetActive(true);
 			num++;
 		}
 		oldPutCnt = num;
