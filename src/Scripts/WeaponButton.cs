@@ -77,7 +77,7 @@ public class WeaponButton : MonoBehaviour {
 		weaponStatus = DM.weaponStatus [key];
 		weaponNum = DM.weaponNum [key];
 		weaponLimit = DM.weaponLimit [key] == 0 ? int.Parse (DM.TableWeaponAt (key) [5]) : DM.weaponLimit [key];
-		cost = costInit * (decimal)Mathf.Pow ((float)costUP, (float)weaponNum);
+		cost = costInit * (decimal)Mathf.Pow ((float)costUP, weaponNum);
 	}
 
 	private void SaveData (){

@@ -21,7 +21,7 @@ public class StoryManager : SMonoBehaviour<StoryManager> {
 	GameObject filter0;
 	GameObject filter1;
 	private int storyNum;
-	private float dummy;
+	private float nextY;
 	private float topY = -100;
 	private float bottomY = 1400;
 	// Use this for initialization
@@ -48,19 +48,19 @@ public class StoryManager : SMonoBehaviour<StoryManager> {
 		}
 	}
 	public void StartStory(int num){
-		bg = Instantiate(BG) as GameObject;
+		bg = Instantiate(BG);
 		bg.transform.parent = transform;
 		bg.SetActive(true);
 
-		bn = Instantiate(Banner) as GameObject;
+		bn = Instantiate(Banner);
 		bn.transform.parent = transform;
 		bn.SetActive(true);
 
-		st = Instantiate(story) as GameObject;
+		st = Instantiate(story);
 		st.transform.parent = transform;
 		st.GetComponent<SpriteSetting>().SetSprite("StoryScene/story" + num + ".png",true,false);
 		st.SetActive(true);
-		t = Instantiate(Text) as GameObject;
+		t = Instantiate(Text);
 		t.transform.parent = transform;
 		t.GetComponent<SpriteSetting>().SetSprite("StoryScene/text" + num + ".png",true,false);
 		t.SetActive(true);
@@ -68,14 +68,14 @@ public class StoryManager : SMonoBehaviour<StoryManager> {
 			t.transform.FindChild("bt_start").gameObject.SetActive(false);
 		}
 		CS = t.GetComponent<CommonSetting>();
-		bt = Instantiate(skipButton) as GameObject;
+		bt = Instantiate(skipButton);
 		bt.transform.parent = transform;
 		bt.SetActive(true);
 
-		filter0 = Instantiate(Filter0) as GameObject;
+		filter0 = Instantiate(Filter0);
 		filter0.transform.parent = transform;
 		filter0.SetActive(true);
-		filter1 = Instantiate(Filter1) as GameObject;
+		filter1 = Instantiate(Filter1);
 		filter1.transform.parent = transform;
 		filter1.SetActive(true);
 
@@ -99,8 +99,8 @@ public class StoryManager : SMonoBehaviour<StoryManager> {
 		storyNum = num;
 	}
 	public void OnSlide(float dy){
-		dummy = CS.y - dy;
-		if(dummy >= topY && dummy <= bottomY){
+		nextY = CS.y - dy;
+		if(nextY >= topY && nextY <= bottomY){
 			CS.y -= dy;
 		}
 	}

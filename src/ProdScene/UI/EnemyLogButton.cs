@@ -66,9 +66,7 @@ public class EnemyLogButton : MonoBehaviour {
 		if(DM.enemyDestroyLog[num] <= 0){
 			tm.text = "被害なし";
 		}else{
-			decimal v = DM.enemyDestroyLog[num];
-
-			decimal div = v;
+			decimal div = DM.enemyDestroyLog[num];
 			string ratio = "";
 			if(div >= 10000){
 				div = div / 10000;
