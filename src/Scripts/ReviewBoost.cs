@@ -39,7 +39,7 @@ public class ReviewBoost : MonoBehaviour {
 		if (!WeaponButton.isFirstBuy) {
 			return;
 		}
-		string i = "PurchaseScene/Share/Review/ReviewIcon.png";
+		string iconPath = "PurchaseScene/Share/Review/ReviewIcon.png";
 
 		if (DM.boost > 0) {
 			string[] text = { 
@@ -48,7 +48,7 @@ public class ReviewBoost : MonoBehaviour {
 				string.Empty,
 				"false" 							// 3 : ﾎﾞﾀﾝのﾀｲﾌﾟ
 			};
-			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, i, gameObject);
+			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, iconPath, gameObject);
 		} else {
 			string[] text = { 
 				SylaRiaFramework.Server.GetBind ("review_popup_title", 1),
@@ -56,7 +56,7 @@ public class ReviewBoost : MonoBehaviour {
 				string.Empty,
 				"ok"								// 3 : ﾎﾞﾀﾝのﾀｲﾌﾟ
 			};
-			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, i, gameObject);
+			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, iconPath, gameObject);
 		}
 	}
 

@@ -31,7 +31,7 @@ public class ShareBoost : MonoBehaviour {
 		if (!WeaponButton.isFirstBuy) {
 			return;
 		}
-		string i = "PurchaseScene/Share/Share/TwitterIcon.png";
+		string iconPath = "PurchaseScene/Share/Share/TwitterIcon.png";
 
 		if (DM.boost > 0) {
 			string[] text = { 
@@ -40,7 +40,7 @@ public class ShareBoost : MonoBehaviour {
 				string.Empty,
 				"false" 							// 3 : ﾎﾞﾀﾝのﾀｲﾌﾟ
 			};
-			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, i, gameObject);
+			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, iconPath, gameObject);
 		} else {
 			string[] text = { 
 				"シェアして生贄ブースト！",
@@ -48,27 +48,27 @@ public class ShareBoost : MonoBehaviour {
 				string.Empty,
 				"server"							// 3 : ﾎﾞﾀﾝのﾀｲﾌﾟ
 			};
-			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, i, gameObject);
+			SMonoBehaviour<PopupInit>.Instance.OnPopupUpdate (text, iconPath, gameObject);
 		}
 	}
 
 	private void OnBuy(){
 		SylaRiaFramework.App.isPostBoost = true;
-		string t = SMonoBehaviour<DataManager>.Instance.Rep (SylaRiaFramework.Server.GetBind("share_text",1));
-		string u = SylaRiaFramework.Server.GetBind ("share_url",1);
+		string title = SMonoBehaviour<DataManager>.Instance.Rep (SylaRiaFramework.Server.GetBind("share_text",1));
+		string url = SylaRiaFramework.Server.GetBind ("share_url",1);
 
 		if (SMonoBehaviour<PopupInit>.Instance.shareType == "screenshot") {
 			Intent.Share (
-				t, 
-				u,
+				title, 
+				url,
 				Application.persistentDataPath + "/Img/src.png",
 				SylaRiaFramework.Server.GetBind("facebook_url",1),
 				"line://msg/image/" + Application.persistentDataPath + "/Img/src.png"
 			);
 		} else if (SMonoBehaviour<PopupInit>.Instance.shareType == "server") {
 			Intent.Share (
-				t, 
-				u,
+				title, 
+				url,
 				Application.persistentDataPath + "/title.png",
 				SylaRiaFramework.Server.GetBind("facebook_url",1),
 				"line://msg/image/" + Application.persistentDataPath + "/title.png"
@@ -78,16 +78,16 @@ public class ShareBoost : MonoBehaviour {
 			Debug.Log (path);
 			if (SylaRiaFramework.Util.GetSprite (path, new Vector2 (0.5f, 0.5f)) != null) {
 				Intent.Share (
-					t, 
-					u,
+					title, 
+					url,
 					Application.persistentDataPath + "/Img/" + path,
 					SylaRiaFramework.Server.GetBind("facebook_url",1),
 					"line://msg/image/" + Application.persistentDataPath + "/Img/" + path
 				);
 			} else {
 				Intent.Share (
-					t, 
-					u,
+					title, 
+					url,
 					Application.persistentDataPath + "/Img/" + SMonoBehaviour<PopupInit>.Instance.path,
 					SylaRiaFramework.Server.GetBind("facebook_url",1),
 					"line://msg/image/" + Application.persistentDataPath + "/Img/" + SMonoBehaviour<PopupInit>.Instance.path
