@@ -76,7 +76,7 @@ public class ShareBoost : MonoBehaviour {
 		} else if (SMonoBehaviour<PopupInit>.Instance.shareType == "achievement") {
 			string path = SMonoBehaviour<PopupInit>.Instance.path.Replace (".png", "L.png");
 			Debug.Log (path);
-			if (SylaRiaFramework.Util.GetSprite (path, new Vector2 (0.5f, 0.5f)) != null) {
+			if (SylaRiaFramework.Util.GetSprite (path, SylaRiaFramework.Util.center) != null) {
 				Intent.Share (
 					title, 
 					url,

@@ -66,7 +66,7 @@ public class AchievementButton : MonoBehaviour {
 			}else if(PopupInit.Instance.shareType == "achievement"){
 				string path = PopupInit.Instance.path.Replace(".png","L.png");
 				Debug.Log(path);
-				Sprite loadSprite = SylaRiaFramework.Util.GetSprite(path, new Vector2(0.5f, 0.5f));
+				Sprite loadSprite = SylaRiaFramework.Util.GetSprite(path, SylaRiaFramework.Util.center);
 				if(loadSprite != null){
 					Intent.Share(title, url, Application.persistentDataPath + "/Img/" + path, SylaRiaFramework.Server.GetBind("facebook_url", 1), "line://msg/image/" + Application.persistentDataPath + "/Img/" + path);
 				}else{
